@@ -218,7 +218,7 @@ public class main : MonoBehaviour {
 		// so the hide branch runs only once.
 		GameObject mainmenu = GameObject.FindGameObjectWithTag("MainMenu");
 		GameObject cd = GameObject.FindGameObjectWithTag("CountDown");
-		if (cd!=null && mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == mainmenu.game_mode.timed )
+		if (cd!=null && mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == global::mainmenu.game_mode.timed )
 		{
 			DisplayCountDown(GameObject.FindGameObjectWithTag("CountDown"));	
 		}
@@ -230,7 +230,7 @@ public class main : MonoBehaviour {
 		// Before the first input the timer reads 3:00, so this can only trigger after
 		// countdown.start.
 		if (this.countdown.minutes_left()==0 && this.countdown.seconds_left()==0 
-				&& mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == mainmenu.game_mode.timed )
+				&& mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == global::mainmenu.game_mode.timed )
 		{
 			this.TimerFinished=true;
 			// start ignores repeat calls, so the pause runs from the first frame the game timer
