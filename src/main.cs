@@ -341,7 +341,7 @@ public class main : MonoBehaviour {
 		for(int i=0;i<Players.Count;i++)
 		{
 			// Only initialized players update; in single-player the list has one entry.
-			if (Players[i].isInitialized) Players[i].Update();
+			if (Players[i].isInitialized) { Players[i].soundOnOff(); Players[i].Update(); }
 		}
 	
 	}
