@@ -77,16 +77,19 @@ public static class Game
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(go => go.tag != "Untagged"))
 		{
+			TextMesh label = go.GetComponent<TextMesh>();
+			Material look = go.renderer?.material;
+			Rigidbody body = go.transform.rigidbody;
 			string text = go.tag;
-			if (go.GetComponent<TextMesh>() != null)
-				text += " text=" + go.GetComponent<TextMesh>().text;
-			if (go.renderer?.material.mainTexture != null)
-				text += " texture=" + go.renderer.material.mainTexture.name;
-			if (go.renderer != null)
-				text += " alpha=" + go.renderer.material.color.a.ToString("0.##;-0.##;0");
+			if (label != null)
+				text += " text=" + label.text;
+			if (look?.mainTexture != null)
+				text += " texture=" + look.mainTexture.name;
+			if (look != null)
+				text += " alpha=" + look.color.a.ToString("0.##;-0.##;0");
 			text += " position=" + go.transform.position;
-			if (go.transform.rigidbody != null)
-				text += " kinematic=" + go.transform.rigidbody.isKinematic + " force=" + go.transform.rigidbody.lastForce;
+			if (body != null)
+				text += " kinematic=" + body.isKinematic + " force=" + body.lastForce;
 			Console.WriteLine(text);
 		}
 	}
@@ -118,7 +121,7 @@ public static class Game
 	static void Build(string level)
 	{
 		GameObject camera = Make("MainCamera", 400, 240);
-		camera.transform.position = new Vector3(400, 240, -10);
+		camera.transform.position.z = -10;
 		camera.AddComponent<Camera>();
 		switch (level)
 		{
