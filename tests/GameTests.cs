@@ -31,6 +31,15 @@ public class GameTests
 		return screen.ToString().Substring(from);
 	}
 
+	/// <summary>In a timed game with Derp, scores goals in a row; the last ball is still in the air.</summary>
+	void Streak(int goals)
+	{
+		Start(TimedDerp);
+		for (int i = 1; i < goals; i++)
+			Do(Score);
+		Do(Throw + "; " + Goal);
+	}
+
 	static GameObject Find(string tag) => GameObject.FindGameObjectWithTag(tag);
 	static string Text(string tag) => Find(tag).GetComponent<TextMesh>().text;
 	static Material Look(string tag) => Find(tag).renderer.material;
@@ -111,10 +120,7 @@ public class GameTests
 	[Fact]
 	public void TenGoalsReadTwoDigitsAndTheHigherTierFace()
 	{
-		Start(TimedDerp);
-		for (int i = 0; i < 9; i++)
-			Do(Score);
-		Do(Throw + "; " + Goal);
+		Streak(10);
 		Assert.Equal(("10", "10", "10"), (Text("HudScore"), Text("HudCombo"), Text("HudMaxCombo")));
 		Assert.Equal("happy_big_smile", Look("Player").mainTexture.name);
 	}
@@ -122,10 +128,7 @@ public class GameTests
 	[Fact]
 	public void FacesFollowTheStreakAndTheBallGoingAway()
 	{
-		Start(TimedDerp);
-		for (int i = 0; i < 4; i++)
-			Do(Score);
-		Do(Throw + "; " + Goal);
+		Streak(5);
 		Assert.Equal("happy_smile", Look("Player").mainTexture.name);
 		Do("hit Ball Floor; wait 0.1; " + Throw + "; hit Ball Player; hit Ball Player; hit Ball Player");
 		Assert.Equal(0, Look("okayFace").color.a);
