@@ -319,6 +319,7 @@ public class Player
 	public void soundOnOff()
 	{
 		ball.GetComponent<ballScript>().soundActive = GameObject.FindGameObjectWithTag("Speaker").GetComponent<speaker>().soundActive;
+		soundActive = ball.GetComponent<ballScript>().soundActive;
 	}
 
 	

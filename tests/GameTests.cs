@@ -185,6 +185,8 @@ public class GameTests
 		Assert.Equal("speaker_off", Look("Speaker").mainTexture.name);
 		Assert.DoesNotContain("Ball sound played", Do("hit Ball Goal"));
 		Do("press 700 440; release");
+		Assert.DoesNotContain("Goal sound played", Do("wait 0.1; " + Throw + "; " + Goal));
+		Assert.Equal("01", Text("HudScore"));
 		Assert.Equal("speaker_on", Look("Speaker").mainTexture.name);
 		Assert.Contains("Ball sound played", Do("hit Ball Goal"));
 	}
