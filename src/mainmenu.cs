@@ -25,7 +25,13 @@ public class mainmenu : MonoBehaviour {
 
 	void Awake(){
 		// Keeps this menu object alive across scene loads so the chosen mode and characters can
-		// still be read in the next scene.
+		// still be read in the next scene. When the menu scene loads again, the kept object stays
+		// and the scene's new copy goes.
+		if (FindObjectsOfType(typeof(mainmenu)).Length > 1)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		DontDestroyOnLoad(this);
 	}
 

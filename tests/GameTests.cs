@@ -157,6 +157,7 @@ public class GameTests
 		Do("wait 1.5; press 300 200");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Assert.False(Menu.player1Derpina);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(mainmenu)));
 		Do("release; press 150 300; release; press 250 200; release");
 		Assert.Null(Find("CountDown"));
 	}
@@ -184,9 +185,9 @@ public class GameTests
 		Do("press 700 440; release");
 		Assert.Equal("speaker_off", Look("Speaker").mainTexture.name);
 		Assert.DoesNotContain("Ball sound played", Do("hit Ball Goal"));
-		Do("press 700 440; release");
 		Assert.DoesNotContain("Goal sound played", Do("wait 0.1; " + Throw + "; " + Goal));
 		Assert.Equal("01", Text("HudScore"));
+		Do("press 700 440; release");
 		Assert.Equal("speaker_on", Look("Speaker").mainTexture.name);
 		Assert.Contains("Ball sound played", Do("hit Ball Goal"));
 	}
