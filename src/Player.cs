@@ -292,7 +292,7 @@ public class Player
 					this.guy.renderer.material.mainTexture = happy_big_smile;
 				}
 				
-				if (combo15)
+				if (combo15 || combo20)
 				{
 					this.guy.renderer.material.mainTexture = happy_epic_win;
 				}
