@@ -343,15 +343,15 @@ public class Player
 		}
 	}
 	
-	public void SetGuy(GameObject par1)
+	public void SetGuy(GameObject guy)
 	{
-		guy = par1;
+		this.guy = guy;
 		// Stored so reset can move the character back.
 		this.startPosition = guy.transform.position;
 	}
-	public void SetBallrelativeStart(float par1)
+	public void SetBallrelativeStart(float relativeStart)
 	{
-		ball_relative_start = par1;
+		ball_relative_start = relativeStart;
 		// Until this runs, main skips this player's Update.
 		isInitialized = true;
 	}
@@ -392,19 +392,19 @@ public class Player
 			prefix + value.ToString();
 	}
 
-	public void SetDerpinaHair(GameObject par1)
+	public void SetDerpinaHair(GameObject derpinaHair)
 	{
-		this.DerpinaHair = par1;
+		this.DerpinaHair = derpinaHair;
 	}
 	
 	
 	
-	public void SetBall(GameObject par1)
+	public void SetBall(GameObject ball)
 	{
-		this.ball = par1;
+		this.ball = ball;
 	}
-	public void SetOkayFace(GameObject par1)
+	public void SetOkayFace(GameObject okayFace)
 	{
-		this.okayFace = par1;
+		this.okayFace = okayFace;
 	}
 }
