@@ -18,7 +18,7 @@ public class DerpinaHair : MonoBehaviour {
 		this.renderer.material.color = Color.white;
 	}
 
-	public void Hidederpina(){
+	public void HideDerpina(){
 		this.renderer.material.color = Color.clear;
 	}
 

@@ -88,7 +88,7 @@ public class Player
 		if (enabled)
 			this.DerpinaHair.GetComponent<DerpinaHair>().ShowDerpina();
 		else
-			this.DerpinaHair.GetComponent<DerpinaHair>().Hidederpina();
+			this.DerpinaHair.GetComponent<DerpinaHair>().HideDerpina();
 	}
 	/// <summary>
 	/// Each popped label shrinks by 0.05 per frame while x is above 1. A pop to 1.2 settles in
