@@ -163,13 +163,13 @@ public class Player
 				// Spread grows with the streak and caps at 10. Combo 0 gives an identical throw
 				// every time; combo 3 scales the range by 0.3 (up from −15 to 14.7); combo 10 or
 				// more uses the full range.
-				random_combo = (float)Mathf.Min(10,nowCombo) / 10.0f;
+				random_combo = Mathf.Min(10,nowCombo) / 10.0f;
 				upRandom = Random.Range(-50,50) * random_combo;
 				forwardRandom = Random.Range(-25,25) * random_combo;
 				torqueRandom = Random.Range(-150,150) * random_combo;
 				
-				shot_y=(float)base_up + upRandom;
-				shot_x=(float)base_forward + forwardRandom;
+				shot_y=base_up + upRandom;
+				shot_x=base_forward + forwardRandom;
 				// shot_y is applied on the x axis and shot_x on the y axis. main negates base_up
 				// for player two, which mirrors the sideways push.
 				this.ball.transform.rigidbody.isKinematic = false;
