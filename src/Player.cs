@@ -99,8 +99,8 @@ public class Player
 
 		if (hudCombo != null)
 		{
-			Vector3 newScore = hudCombo.transform.localScale;
-			if (newScore.x > 1)
+			Vector3 scale = hudCombo.transform.localScale;
+			if (scale.x > 1)
 			{
 				hudCombo.transform.localScale = new Vector3(
 						hudCombo.transform.localScale.x -.05f,
@@ -111,8 +111,8 @@ public class Player
 		
 		if (hudScore!=null)
 		{
-			Vector3 newScore = hudScore.transform.localScale;
-			if (newScore.x > 1)
+			Vector3 scale = hudScore.transform.localScale;
+			if (scale.x > 1)
 			{
 				hudScore.transform.localScale = new Vector3(
 						hudScore.transform.localScale.x -.05f,
@@ -123,8 +123,8 @@ public class Player
 		
 		if (hudMax!=null)
 		{
-			Vector3 newScore = hudMax.transform.localScale;
-			if (newScore.x > 1)
+			Vector3 scale = hudMax.transform.localScale;
+			if (scale.x > 1)
 			{
 				hudMax.transform.localScale = new Vector3(
 						hudMax.transform.localScale.x -.05f,
