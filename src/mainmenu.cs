@@ -59,7 +59,7 @@ public class mainmenu : MonoBehaviour {
 		if (!left)
 		{
 			RaycastHit hit;
-			GameObject manstart = GameObject.FindGameObjectWithTag("StartFreeStyle");
+			GameObject freeStyleStart = GameObject.FindGameObjectWithTag("StartFreeStyle");
 			GameObject timedstart = GameObject.FindGameObjectWithTag("StartTimed");
 			GameObject exitgame = GameObject.FindGameObjectWithTag("ExitGame");
 			GameObject derpStart = GameObject.FindGameObjectWithTag("StartDerp");
@@ -67,22 +67,22 @@ public class mainmenu : MonoBehaviour {
 			GameObject multiStart = GameObject.FindGameObjectWithTag("StartMultiplayer");
 			// GetMouseButton is true on every frame the button is held, not only the first, so one
 			// press can run a branch on several frames.
-			bool Input_bool = Input.GetMouseButton(0);
+			bool pressed = Input.GetMouseButton(0);
 			Vector3 mousePosition = Input.mousePosition;
 
 			if (Application.platform == RuntimePlatform.Android) 
 			{
 				// On Android only the first touch is tested; with no touch the mouse position is
 				// left unused.
-				Input_bool = Input.touchCount > 0;
-				if (Input_bool)
+				pressed = Input.touchCount > 0;
+				if (pressed)
 					mousePosition = Input.GetTouch (0).position;
 			}
-			if(Input_bool)
+			if(pressed)
 			{
 				// Items are tested in this fixed order and only the first hit is acted on; a
 				// missing tag is skipped.
-				if(manstart!=null && manstart.collider.Raycast (Camera.main.ScreenPointToRay (mousePosition), out hit, Mathf.Infinity))  
+				if(freeStyleStart!=null && freeStyleStart.collider.Raycast (Camera.main.ScreenPointToRay (mousePosition), out hit, Mathf.Infinity))  
 				{
 					gameMode = game_mode.free_style;
 					character_select();
