@@ -109,13 +109,13 @@ public class main : MonoBehaviour {
 		
 		GameObject.FindGameObjectWithTag("RestartInstructions").renderer.material.color = Color.clear;
 			
-		GameObject mainmenu = GameObject.FindGameObjectWithTag("MainMenu");
+		GameObject menu = GameObject.FindGameObjectWithTag("MainMenu");
 		// Without a menu object, the scene defaults to two players, with player two as Derpina.
-		if (mainmenu!=null)
+		if (menu!=null)
 		{
-			isMultiplayer = mainmenu.GetComponent<mainmenu>().isMultiplayer;
-			isPlayer1Derpina = mainmenu.GetComponent<mainmenu>().player1Derpina;
-			isPlayer2Derpina = mainmenu.GetComponent<mainmenu>().player2Derpina;
+			isMultiplayer = menu.GetComponent<mainmenu>().isMultiplayer;
+			isPlayer1Derpina = menu.GetComponent<mainmenu>().player1Derpina;
+			isPlayer2Derpina = menu.GetComponent<mainmenu>().player2Derpina;
 		}
 		else
 		{
@@ -216,9 +216,9 @@ public class main : MonoBehaviour {
 		
 		// Looked up every frame. Once the label is deactivated, the tag search no longer finds it,
 		// so the hide branch runs only once.
-		GameObject mainmenu = GameObject.FindGameObjectWithTag("MainMenu");
+		GameObject menu = GameObject.FindGameObjectWithTag("MainMenu");
 		GameObject cd = GameObject.FindGameObjectWithTag("CountDown");
-		if (cd!=null && mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == global::mainmenu.game_mode.timed )
+		if (cd!=null && menu!=null && menu.GetComponent<mainmenu>().gameMode == mainmenu.game_mode.timed )
 		{
 			DisplayCountDown(GameObject.FindGameObjectWithTag("CountDown"));	
 		}
@@ -230,7 +230,7 @@ public class main : MonoBehaviour {
 		// Before the first input the timer reads 3:00, so this can only trigger after
 		// countdown.start.
 		if (this.countdown.minutes_left()==0 && this.countdown.seconds_left()==0 
-				&& mainmenu!=null && mainmenu.GetComponent<mainmenu>().gameMode == global::mainmenu.game_mode.timed )
+				&& menu!=null && menu.GetComponent<mainmenu>().gameMode == mainmenu.game_mode.timed )
 		{
 			this.TimerFinished=true;
 			// start ignores repeat calls, so the pause runs from the first frame the game timer
@@ -246,7 +246,7 @@ public class main : MonoBehaviour {
 			{
 				if (Input.touchCount>0 || Input.GetMouseButtonDown(0))
 				{
-					mainmenu.GetComponent<mainmenu>().Reset();
+					menu.GetComponent<mainmenu>().Reset();
 					Application.LoadLevel("mainmenu");		
 				}
 			}
