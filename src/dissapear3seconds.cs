@@ -17,7 +17,7 @@ public class dissapear3seconds : MonoBehaviour {
 		// After 4 s, alpha drops by 0.05 per frame, so it falls below 0 in about 20 frames.
 		if (Time.timeSinceLevelLoad > 4)
 		{
-			Color newColor =  this.renderer.material.color;;
+			Color newColor =  this.renderer.material.color;
 		    alfa-=.05f;
 		    newColor.a = alfa;
 		
